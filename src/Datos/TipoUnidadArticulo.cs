@@ -1,0 +1,8 @@
+namespace Dalrazo.Datos
+{
+    public enum TipoUnidadArticulo
+    {
+        PrimeraUnidad,
+        SegundaUnidad
+    }
+}
