@@ -44,3 +44,32 @@ INSERT INTO gaart_unitip VALUES
     ('01', 'AGUA', 'L', 0.5),
     ('01', 'AGUA', 'PACK', 6),
     ('01', 'AGUA', 'PAL', 600);
+
+DROP TABLE IF EXISTS param_sga, ggautdoc CASCADE;
+
+CREATE TABLE param_sga (
+    param_cod varchar(50) PRIMARY KEY,
+    valor varchar(4000)
+);
+INSERT INTO param_sga VALUES
+    ('PDA_IMPR_SERVIDOR_DALRAZO', '127.0.0.1'),
+    ('PDA_IMPR_PUERTO', '8890'),
+    ('PDA_IMPR_SERVIDOR_REPORTS', 'rep_dalrazo');
+
+CREATE TABLE ggautdoc (
+    empgrupo_cod varchar(10),
+    emp_cod varchar(10),
+    documento varchar(30),
+    tipo varchar(10),
+    opcion varchar(30),
+    tip_vc varchar(1) DEFAULT 'V',
+    plantilla varchar(4000) NOT NULL,
+    PRIMARY KEY (empgrupo_cod, emp_cod, documento, tipo, opcion, tip_vc)
+);
+INSERT INTO ggautdoc VALUES
+    ('01', '01', 'ALBARANES', 'AV', 'NORMAL', 'V', 'albaran_normal'),
+    ('01', '01', 'ALBETIQ', 'VAV', 'NORMAL', 'V', 'etiqueta_albaran'),
+    ('01', '01', 'FACTURAS', 'FV', 'NORMAL', 'V', 'factura_venta'),
+    ('01', '01', 'FACTURAS', 'FV', 'NORMAL', 'C', 'factura_compra'),
+    ('01', '01', 'OFERTAS', 'OF', 'NORMAL', 'V', 'oferta'),
+    ('01', '01', 'PEDIDOS', 'PV', 'NORMAL', 'V', 'pedido');

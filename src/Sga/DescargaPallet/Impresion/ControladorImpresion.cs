@@ -3,7 +3,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Net;
 using Dalrazo.Bd;
-using Dalrazo.Rf.Componentes.Dialogos;
 using System.Security.Cryptography.X509Certificates;
 using System.Collections.Generic;
 using System.Linq;
@@ -225,7 +224,7 @@ namespace Dalrazo.Sga.DescargaPallet.Impresion
 					var partes = contentType.Split(';');
 					tipo = partes[0];
 				}
-				using (var reader = new StreamReader(s.GetResponseStream(), Encoding.UTF8))
+				using (var reader = new StreamReader(s.GetResponseStream(), tipo == "application/pdf" ? Encoding.Latin1 : Encoding.UTF8))
 				{
 					string resultado = reader.ReadToEnd();
 					if (tipo != null && tipo == "application/pdf")

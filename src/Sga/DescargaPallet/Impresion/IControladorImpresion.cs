@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace Dalrazo.Sga.DescargaPallet.Impresion
+{
+	public interface IControladorImpresion
+	{
+		object Imprimir(IDbTransaction p_transaccion, string p_plantilla, IDictionary<string, object> p_parametros, IDestinoImpresion p_destino);
+	}
+}
