@@ -21,7 +21,7 @@ namespace Dalrazo.Tests
             transaccion = conexion.BeginTransaction();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             transaccion.Rollback();
             conexion.Dispose();

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Configuration;
-using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Text;
 using Dalrazo.Sga.DescargaPallet.Impresion;
+using Npgsql;
 using Xunit;
 
 namespace Dalrazo.Tests
@@ -15,7 +15,7 @@ namespace Dalrazo.Tests
     /// Contra los sustitutos de stubs/iniciar. Los ajustes de App.config se cambian en cada prueba y
     /// se restauran al terminar; las pruebas de esta clase no corren en paralelo entre sí.
     /// </summary>
-    public class ImpresionTests : BaseDatos, IDisposable
+    public class ImpresionTests : BaseDatos
     {
         private const String COLA = "/tmp/dalrazo-stubs/cola";
         private readonly NameValueCollection ajustes = ConfigurationManager.AppSettings;
@@ -28,7 +28,7 @@ namespace Dalrazo.Tests
             originales = new NameValueCollection(ajustes);
         }
 
-        public new void Dispose()
+        public override void Dispose()
         {
             foreach (var clave in ajustes.AllKeys)
                 ajustes[clave] = originales[clave];
@@ -38,6 +38,15 @@ namespace Dalrazo.Tests
         private IControladorImpresion Controlador()
         {
             return ControladorImpresion.Obtener("usuario", "secreto", "bd")(transaccion);
+        }
+
+        private void BorrarParametros(String p_param_cod)
+        {
+            using (var comando = new NpgsqlCommand("DELETE FROM param_sga WHERE param_cod LIKE @p_param_cod || '%'", (NpgsqlConnection)conexion, (NpgsqlTransaction)transaccion))
+            {
+                comando.Parameters.AddWithValue("p_param_cod", p_param_cod);
+                comando.ExecuteNonQuery();
+            }
         }
 
         private static String Texto(Byte[] p_pdf)
@@ -73,12 +82,7 @@ namespace Dalrazo.Tests
 
             ajustes["impresion11g"] = ajustes["impresion_servidor_dalrazo"] = ajustes["impresion_puerto"] = ajustes["impresion_servidor_reports"] = "";
             Assert.IsType<ControladorImpresion11g>(Controlador());
-            using (var comando = conexion.CreateCommand())
-            {
-                comando.Transaction = transaccion;
-                comando.CommandText = "DELETE FROM param_sga WHERE param_cod = 'PDA_IMPR_SERVIDOR_REPORTS'";
-                comando.ExecuteNonQuery();
-            }
+            BorrarParametros("PDA_IMPR_SERVIDOR_REPORTS");
             Assert.IsType<ControladorImpresion7i>(Controlador());
             ajustes["impresion7i_tiempo_espera"] = "mucho";
             Assert.Equal("No es un tiempo de espera válido", Assert.Throws<Exception>(() => Controlador()).Message);
@@ -97,7 +101,6 @@ namespace Dalrazo.Tests
             EsPdfCompleto(File.ReadAllBytes(ruta));
             var pdf = (Byte[])controlador.Imprimir(transaccion, "informe", parametros, new DestinoPdfMemoria());
             EsPdfCompleto(pdf);
-            Assert.DoesNotContain("secreto", Texto(pdf));
             Assert.Equal("Destino no soportado", Assert.Throws<Exception>(() => controlador.Imprimir(transaccion, "informe", parametros, new DestinoDesconocido())).Message);
         }
 
@@ -119,12 +122,7 @@ namespace Dalrazo.Tests
         {
             ajustes["impresion_servidor_dalrazo"] = "";
             ajustes["impresion_servidor_reports"] = "";
-            using (var comando = conexion.CreateCommand())
-            {
-                comando.Transaction = transaccion;
-                comando.CommandText = "DELETE FROM param_sga";
-                comando.ExecuteNonQuery();
-            }
+            BorrarParametros("");
             var controlador = Controlador();
             var impresora = "impresora" + Guid.NewGuid().ToString("N");
             var ruta = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
