@@ -19,7 +19,17 @@ namespace Dalrazo.Sga.DescargaPallet
 
         public Boolean Equals(Albaran other)
         {
-            return this.Tipo == other.Tipo && this.Numero == other.Numero;
+            return other != null && this.Tipo == other.Tipo && this.Numero == other.Numero;
+        }
+
+        public override Boolean Equals(Object obj)
+        {
+            return Equals(obj as Albaran);
+        }
+
+        public override Int32 GetHashCode()
+        {
+            return HashCode.Combine(Tipo, Numero);
         }
     }
 }

@@ -229,7 +229,7 @@ namespace Dalrazo.Sga.DescargaPallet.Impresion
 			var plantilla = default(string);
 			try
 			{
-				plantilla = Ggautdoc_pkg.DAME_PLANTILLA(p_transaccion, p_empgrupo_cod, p_emp_cod, "OFERTAS", p_ggofetip_cod, p_opcion, "V");
+				plantilla = Ggautdoc_pkg.DAME_PLANTILLA(p_transaccion, p_empgrupo_cod, p_emp_cod, "OFERTAS", p_ggofetip_cod, p_opcion, p_tip_vc);
 			}
 			catch (Exception e)
 			{
