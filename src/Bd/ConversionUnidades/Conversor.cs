@@ -115,8 +115,7 @@ namespace Dalrazo.Bd.ConversionUnidades
 
                 // The unit arguments are the reverse of ConvertirAVisual: the visual unit is the
                 // source here and the origin unit is the target. Swapping them inverts the result.
-                Decimal? cantidad_unidad_articulo = Global.GAUNITIP_C_CONVER_GAART(transaccion, empgrupo_cod, gaart_cod, DateTime.Now, gaunitip_des, null, gaunitip_ori, p_cantidadVisual, null);
-                return cantidad_unidad_articulo;
+                return Global.GAUNITIP_C_CONVER_GAART(transaccion, empgrupo_cod, gaart_cod, DateTime.Now, gaunitip_des, null, gaunitip_ori, p_cantidadVisual, null);
             }
 
             public Decimal? ConvertirAVisual(Decimal? p_cantidad)
@@ -125,8 +124,7 @@ namespace Dalrazo.Bd.ConversionUnidades
                     return p_cantidad;
 
                 // The conversion is requested as of the current local time on every call.
-                Decimal? cantidad_unidad_visual = Global.GAUNITIP_C_CONVER_GAART(transaccion, empgrupo_cod, gaart_cod, DateTime.Now, gaunitip_ori, null, gaunitip_des, p_cantidad, null);
-                return cantidad_unidad_visual;
+                return Global.GAUNITIP_C_CONVER_GAART(transaccion, empgrupo_cod, gaart_cod, DateTime.Now, gaunitip_ori, null, gaunitip_des, p_cantidad, null);
             }
         }
 
@@ -194,8 +192,7 @@ namespace Dalrazo.Bd.ConversionUnidades
                 if (gaunitip_cod_art == gaunitip_des)
                     return p_cantidad;
 
-                Decimal? cantidad_unidad_visual = Global.GAUNITIP_C_CONVER_GAART(transaccion, empgrupo_cod, p_gaart_cod, DateTime.Now, gaunitip_cod_art, null, gaunitip_des, p_cantidad, null);
-                return cantidad_unidad_visual;
+                return Global.GAUNITIP_C_CONVER_GAART(transaccion, empgrupo_cod, p_gaart_cod, DateTime.Now, gaunitip_cod_art, null, gaunitip_des, p_cantidad, null);
             }
 
             public Decimal? ConvertirVisual(String p_gaart_cod, String p_gaunitip_cod, Decimal? p_cantidadVisual)
@@ -225,8 +222,7 @@ namespace Dalrazo.Bd.ConversionUnidades
                 {
                     // The source is the visual unit and the target is the caller's unit. This is
                     // the reverse of the call in ConvertirAVisual.
-                    Decimal? cantidad_unidad_articulo = Global.GAUNITIP_C_CONVER_GAART(transaccion, empgrupo_cod, p_gaart_cod, DateTime.Now, gaunitip_cod, null, p_gaunitip_cod, p_cantidadVisual, null);
-                    return cantidad_unidad_articulo;
+                    return Global.GAUNITIP_C_CONVER_GAART(transaccion, empgrupo_cod, p_gaart_cod, DateTime.Now, gaunitip_cod, null, p_gaunitip_cod, p_cantidadVisual, null);
                 }
                 else
                     return p_cantidadVisual;        
@@ -256,8 +252,7 @@ namespace Dalrazo.Bd.ConversionUnidades
                 {
                     // Converts from the caller's unit to the visual unit, as of the current local
                     // time.
-                    Decimal? cantidad_unidad_visual = Global.GAUNITIP_C_CONVER_GAART(transaccion, empgrupo_cod, p_gaart_cod, DateTime.Now, p_gaunitip_cod, null, gaunitip_cod, p_cantidad, null);
-                    return cantidad_unidad_visual;
+                    return Global.GAUNITIP_C_CONVER_GAART(transaccion, empgrupo_cod, p_gaart_cod, DateTime.Now, p_gaunitip_cod, null, gaunitip_cod, p_cantidad, null);
                 }
                 else
                     return p_cantidad;

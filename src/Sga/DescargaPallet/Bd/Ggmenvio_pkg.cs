@@ -37,8 +37,7 @@ public static class Ggmenvio_pkg
         }
         try
         {
-            var res = metodo(p_transaccion,p_ggmenvio_cod);
-            return res;
+            return metodo(p_transaccion,p_ggmenvio_cod);
         }
         catch(Exception ex)
         {

@@ -84,8 +84,7 @@ namespace Dalrazo.Sga.DescargaPallet.Impresion
 				throw new Exception(error);
 			}
 			Trace.WriteLine("Impresión terminada");
-			var r = p_destino.ProcesarResultado(contenido);
-			return r;
+			return p_destino.ProcesarResultado(contenido);
 		}
 
 		private static string CodificarUrl(object p_parametro)
@@ -165,10 +164,9 @@ namespace Dalrazo.Sga.DescargaPallet.Impresion
 			try
 			{
 				var url = string.Format("http://{0}:{1}{2}", servidorDalrazo, puerto, uri);
-				object r = p_destino.ProcesarResultado(
+				return p_destino.ProcesarResultado(
 					Invoca("GET", url, null, null, null, p_resultado => p_resultado,
 					servidorDalrazo, puerto, servidorReports));
-				return r;
 			}
 			catch (Exception e)
 			{
@@ -205,8 +203,7 @@ namespace Dalrazo.Sga.DescargaPallet.Impresion
 			}
 			if (!string.IsNullOrEmpty(p_datos))
 			{
-				var length = Encoding.UTF8.GetByteCount(p_datos);
-				r.ContentLength = length;
+				r.ContentLength = Encoding.UTF8.GetByteCount(p_datos);
 				using (var w = new StreamWriter(r.GetRequestStream()))
 				{
 					w.Write(p_datos);
@@ -242,8 +239,7 @@ namespace Dalrazo.Sga.DescargaPallet.Impresion
 					{
 						try
 						{
-							var resultadosConvertidos = p_conversor(resultado);
-							return resultadosConvertidos;
+							return p_conversor(resultado);
 						}
 						catch (Exception ex)
 						{
