@@ -97,12 +97,12 @@ namespace Dalrazo.Bd.ConversionUnidades
             private String gaunitip_ori;
             private String gaunitip_des;
 
-            public ConversorUnidadesArticulo(IDbTransaction p_transaccion, String p_empgrupo_cod, String p_gaart_cod, String p_gaunitip_cod, String p_gaunitip_des)
+            public ConversorUnidadesArticulo(IDbTransaction p_transaccion, String p_empgrupo_cod, String p_gaart_cod, String p_gaunitip_ori, String p_gaunitip_des)
             {
                 this.transaccion = p_transaccion;
                 this.empgrupo_cod = p_empgrupo_cod;
                 this.gaart_cod = p_gaart_cod;
-                this.gaunitip_ori = p_gaunitip_cod;
+                this.gaunitip_ori = p_gaunitip_ori;
                 this.gaunitip_des = p_gaunitip_des;
             }
 
@@ -147,7 +147,7 @@ namespace Dalrazo.Bd.ConversionUnidades
             }
 
             /// <summary>
-            /// The unit type is resolved with DAME_ARTICULO_UNIDADES, but the overload it delegates
+            /// The unit type is resolved with DAME_UNIDADES_ARTICULO, but the overload it delegates
             /// to runs its own DAME_ARTICULO_PRESEN lookup. That makes two queries per call.
             /// </summary>
             public Decimal? ConvertirVisual(String p_gaart_cod, TipoUnidadArticulo p_tipoUnidadArticulo, Decimal? p_cantidadVisual)
@@ -168,24 +168,24 @@ namespace Dalrazo.Bd.ConversionUnidades
                 String vGAUNITIP_UMEDI1;
                 String vGAUNITIP_UMEDI2;
                 String vGAUNITIP_PRESEN;
-                String unitipPresen2;
-                String unitipUni2;
-                Cs_accspy_pkg.DAME_ARTICULO_PRESEN(transaccion, empgrupo_cod, p_gaart_cod, out vGAUNITIP_UNI1, out vGAUNITIP_UMEDI1, out vGAUNITIP_UMEDI2, out vGAUNITIP_PRESEN, out unitipPresen2, out unitipUni2);
+                String vGAUNITIP_PRESEN2;
+                String vGAUNITIP_UNI2;
+                Cs_accspy_pkg.DAME_ARTICULO_PRESEN(transaccion, empgrupo_cod, p_gaart_cod, out vGAUNITIP_UNI1, out vGAUNITIP_UMEDI1, out vGAUNITIP_UMEDI2, out vGAUNITIP_PRESEN, out vGAUNITIP_PRESEN2, out vGAUNITIP_UNI2);
 
                 String gaunitip_cod_art;
                 // The source unit depends only on the unit type, never on the visual setting.
                 if (p_tipoUnidadArticulo == TipoUnidadArticulo.PrimeraUnidad)
                     gaunitip_cod_art = vGAUNITIP_PRESEN;
                 else
-                    gaunitip_cod_art = unitipPresen2;
+                    gaunitip_cod_art = vGAUNITIP_PRESEN2;
 
                 String gaunitip_des;
                 // With UNI1 the target is the article's PRESEN code. Otherwise the target is
-                // unitipUni2, which is not the same mapping the factory uses for the visual unit.
+                // vGAUNITIP_UNI2, which is not the same mapping the factory uses for the visual unit.
                 if (paramSGA_GAUNITIP_VISUAL == "UNI1")
                     gaunitip_des = vGAUNITIP_PRESEN;
                 else
-                    gaunitip_des = unitipUni2;
+                    gaunitip_des = vGAUNITIP_UNI2;
 
                 // When the source and target codes are the same, the quantity is returned
                 // unchanged without calling the database.
@@ -203,16 +203,16 @@ namespace Dalrazo.Bd.ConversionUnidades
                 String vGAUNITIP_UMEDI1;
                 String vGAUNITIP_UMEDI2;
                 String vGAUNITIP_PRESEN;
-                String unitipPresen2;
-                String unitipUni2;
-                Cs_accspy_pkg.DAME_ARTICULO_PRESEN(transaccion, empgrupo_cod, p_gaart_cod, out vGAUNITIP_UNI1, out vGAUNITIP_UMEDI1, out vGAUNITIP_UMEDI2, out vGAUNITIP_PRESEN, out unitipPresen2, out unitipUni2);
+                String vGAUNITIP_PRESEN2;
+                String vGAUNITIP_UNI2;
+                Cs_accspy_pkg.DAME_ARTICULO_PRESEN(transaccion, empgrupo_cod, p_gaart_cod, out vGAUNITIP_UNI1, out vGAUNITIP_UMEDI1, out vGAUNITIP_UMEDI2, out vGAUNITIP_PRESEN, out vGAUNITIP_PRESEN2, out vGAUNITIP_UNI2);
                 
                 // The visual unit is derived from the setting exactly as in ConvertirAVisual
                 // below, so the two methods stay inverse to each other.
                 if (paramSGA_GAUNITIP_VISUAL == "UNI1")
                     gaunitip_cod = vGAUNITIP_PRESEN;
                 else
-                    gaunitip_cod = unitipUni2;
+                    gaunitip_cod = vGAUNITIP_UNI2;
 
                 // A conversion happens only when both codes are non-empty and different. If the
                 // article lacks either unit, the quantity comes back unconverted rather than
@@ -236,14 +236,14 @@ namespace Dalrazo.Bd.ConversionUnidades
                 String vGAUNITIP_UMEDI1;
                 String vGAUNITIP_UMEDI2;
                 String vGAUNITIP_PRESEN;
-                String unitipPresen2;
-                String unitipUni2;
-                Cs_accspy_pkg.DAME_ARTICULO_PRESEN(transaccion, empgrupo_cod, p_gaart_cod, out vGAUNITIP_UNI1, out vGAUNITIP_UMEDI1, out vGAUNITIP_UMEDI2, out vGAUNITIP_PRESEN, out unitipPresen2, out unitipUni2);
+                String vGAUNITIP_PRESEN2;
+                String vGAUNITIP_UNI2;
+                Cs_accspy_pkg.DAME_ARTICULO_PRESEN(transaccion, empgrupo_cod, p_gaart_cod, out vGAUNITIP_UNI1, out vGAUNITIP_UMEDI1, out vGAUNITIP_UMEDI2, out vGAUNITIP_PRESEN, out vGAUNITIP_PRESEN2, out vGAUNITIP_UNI2);
 
                 if (paramSGA_GAUNITIP_VISUAL == "UNI1")
                     gaunitip_cod = vGAUNITIP_PRESEN;
                 else
-                    gaunitip_cod = unitipUni2;
+                    gaunitip_cod = vGAUNITIP_UNI2;
 
                 // Uses the same guard as ConvertirVisual, so empty or matching codes return the
                 // quantity unchanged.
